@@ -1,0 +1,5 @@
+public enum DamageSource
+{
+    Generic,
+    Ink
+}

@@ -1,0 +1,4 @@
+public interface ITool
+{
+    ToolType toolType { get; }
+}

@@ -1,0 +1,8 @@
+public enum StickmanAction
+{
+    Idle,
+    Interacting,
+    Pickaxe,
+    Sword,
+    Key
+}

@@ -1,0 +1,8 @@
+// Pickaxe, Sword, Key, etc.
+public enum ToolType
+{
+    None,
+    Pickaxe,
+    Sword,
+    Key
+}

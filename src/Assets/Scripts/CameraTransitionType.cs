@@ -1,0 +1,5 @@
+public enum CameraTransitionType
+{
+	Instant,
+	Decelerating
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Drawing : MonoBehaviour
+{
+    public bool completed;
+
+    public virtual void Complete()
+    {
+        completed = true;
+    }
+}

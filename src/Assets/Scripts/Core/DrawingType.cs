@@ -1,0 +1,5 @@
+public enum DrawingType
+{
+    Stickman,
+    Rain
+}

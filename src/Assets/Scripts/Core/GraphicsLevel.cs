@@ -1,0 +1,7 @@
+public enum GraphicsLevel
+{
+    Automatic,
+    Low,
+    Med,
+    High
+}

@@ -1,0 +1,4 @@
+public static class LayerMaskConstants
+{
+    public const int Terrain = 1 << LayerConstants.Terrain;
+}

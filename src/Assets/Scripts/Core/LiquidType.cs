@@ -1,0 +1,5 @@
+public enum LiquidType
+{
+    Water,
+    Ink
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MusicQueue : MonoBehaviour
+{
+    public AudioClip clip;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PipeInside : MonoBehaviour
+{
+	public bool disabled;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PuzzleControllerLevel3Bottom : MonoBehaviour
+{
+	public bool bossFled;
+}

@@ -7,7 +7,7 @@ using UnityEngine;
 // the player, the UI, and one of each level piece. The camera looks down: screen X, Y is world X, Z.
 public static class Level
 {
-    public const int InteractableLayer = 10;
+    private const int InteractableLayer = 10;
 
     public static void Build()
     {

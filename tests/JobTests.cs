@@ -24,6 +24,10 @@ public class JobTests
 	public void UseObjectByClicking()
 	{
 		Game.Load();
+		Player.instance.rigidbody.isKinematic = true; // held: the walk gives up
+		Game.Click(10, 0);
+		Host.Step(60);
+		Player.instance.rigidbody.isKinematic = false;
 		Game.Click(-30, 0);
 		Host.Step(150);
 		Assert.Equal((float)StickmanAction.Interacting, Player.instance.GetComponent<Animator>().GetFloat("Action"));
@@ -49,6 +53,13 @@ public class JobTests
 		Host.Step(10);
 		Game.Press(KeyCode.Space);
 		Assert.Equal(25, body.velocity.y);
+		Player.instance.DisableMovement();
+		Game.Press(KeyCode.Space);
+		Assert.True(body.velocity.y < 25);
+		Player.instance.EnableMovement();
+		Player.instance.Hurt(10, DamageSource.Generic);
+		Game.Press(KeyCode.Space);
+		Assert.True(body.velocity.y < 25);
 	}
 
 	[Fact]

@@ -603,7 +603,7 @@ public class Player : Stickman
 
 	public void Update () {
 
-		if(Input.GetKeyDown(KeyCode.Space) && allowJump == true){
+		if(Input.GetKeyDown(KeyCode.Space) && allowJump == true && _allowMovement && !isDead){
 
 			rigidbody.velocity = new Vector3(rigidbody.velocity.x, jumpHeight, rigidbody.velocity.z);
 

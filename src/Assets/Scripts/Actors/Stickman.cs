@@ -169,6 +169,7 @@ public class Stickman : MonoBehaviour
     public virtual void StopMovement()
     {
         movingTowardTarget = false;
+        _stuckUpdates = 0;
         rigidbody.velocity = new Vector3(0, rigidbody.useGravity ? rigidbody.velocity.y : 0, 0);
         if (_anim)
         {

@@ -23,7 +23,7 @@ public class Player : Stickman
     private float _walkTargetOffset = 2.5f;
     public float jumpHeight = 25f;
 
-    // Prope: AllowMovement //
+    // Property: AllowMovement //
     ////////////////////////////////////////////////////////////////////////////
     public bool allowMovement
     {
@@ -127,7 +127,7 @@ public class Player : Stickman
     {
         if (_allowMovement)
         {
-            bool flag = _walkTargetJustUpdated;
+            bool updatedLastFrame = _walkTargetJustUpdated;
 
             base.UpdateInput();
             
@@ -164,8 +164,8 @@ public class Player : Stickman
                 if (Physics.Raycast(ray, out hit, 10000, interactable))
                 {
                     // If this is a different object than before
-                    int instance = hit.collider.GetInstanceID();
-                    if (_lastInteraction != instance)
+                    int instanceId = hit.collider.GetInstanceID();
+                    if (_lastInteraction != instanceId)
                     {
                         // If interacting with some other object currently
                         if (_interactTarget)
@@ -173,7 +173,7 @@ public class Player : Stickman
                             CancelAction();
                         }
 
-                        _lastInteraction = instance;
+                        _lastInteraction = instanceId;
                         InteractableBounds bounds = hit.collider.GetComponent<InteractableBounds>();
                         if (bounds != null)
                         {
@@ -273,7 +273,7 @@ public class Player : Stickman
                     {
                         WalkTarget.instance.gameObject.SetActive(true);
                         WalkTarget.instance.transform.position = hit.point;
-                        if (!flag && WalkTarget.instance.sound) audioSource.PlayOneShot(WalkTarget.instance.sound);
+                        if (!updatedLastFrame && WalkTarget.instance.sound) audioSource.PlayOneShot(WalkTarget.instance.sound);
 
                         _stuckUpdates = 0;
                     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The rules and error paths the jobs rest on
+// The rules and error paths beneath what the player does
 public class RuleTests
 {
 	[Fact]

@@ -2,8 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, through the start's level
-public class JobTests
+// What the player does in the start's level, a test each
+public class PlayTests
 {
 	[Fact]
 	public void WalkByClicking()
